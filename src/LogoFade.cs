@@ -1,0 +1,31 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class LogoFade : MonoBehaviour
+{
+    /// <summary>
+    /// Static so it survives scene reloads; Start never sets it, so the else branch is only reached
+    /// if it is set elsewhere.
+    /// </summary>
+    private static bool faded;
+
+    private void Start()
+    {
+        CanvasGroup canvasGroup = GetComponent<CanvasGroup>();
+
+        if (!faded)
+        {
+            Sequence sequence = DOTween.Sequence();
+            // Fades in over one second, then out over two, and removes the logo when the fade-out
+            // ends.
+            sequence.Append(canvasGroup.DOFade(1f, 1)).Append(
+                canvasGroup.DOFade(0f, 2).OnComplete(() => { Destroy(gameObject); }));
+
+            sequence.Play();
+        }
+        else
+        {
+            Destroy(gameObject);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+/// <summary>
+/// Named pivot points for a RectTransform.
+/// </summary>
+public enum PivotPresets
+{
+    TopLeft,
+    TopCenter,
+    TopRight,
+
+    MiddleLeft,
+    MiddleCenter,
+    MiddleRight,
+
+    BottomLeft,
+    BottomCenter,
+    BottomRight,
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using TMPro;
+
+public class ProfileManage : MonoBehaviour
+{
+    [SerializeField]
+    private TMP_InputField name_Input;
+
+    public void CreateProfile()
+    {
+        PlayerData playerData = new PlayerData();
+        playerData.Name = name_Input.text;
+
+        // With a save present, earlier assessment profiles are carried into the new player; the
+        // game state itself starts fresh.
+        if (SaveSystem.SaveExists())
+        {
+            Player player = new Player(SaveSystem.LoadData(), playerData);
+        }
+        else
+        {
+            Player player = new Player(playerData);
+        }
+    }
+}
