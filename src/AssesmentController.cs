@@ -38,17 +38,22 @@ public class AssesmentController : MonoBehaviour
         RolePoint middleRolePoint = RolePoint.NO_DATA;
         RolePoint maxRolePoint = RolePoint.NO_DATA;
 
-        // Single pass: a value that beats the current first slot replaces it, and the replaced key
-        // is not moved down, so the three slots depend on key order. Example: points 5, 3, 7 in
-        // that order fill slot 0 with each in turn and end with the 7 in slot 0 and the others
-        // lost.
+        // Single pass: a value that beats a slot takes it and moves the slots below it down one.
+        // Example: points 5, 3, 7 in that order end as 7, 5, 3.
         foreach (RolePoint rolePoint in playerAssessment.PlayerRolePoints.Keys)
         {
             // Ties use >=, so a later key with equal points takes the slot.
             if ( playerAssessment.PlayerRolePoints[rolePoint] >= playerAssessment.PlayerRolePoints[minRolePoint])
+            {
+                maxRolePoint = middleRolePoint;
+                middleRolePoint = minRolePoint;
                 minRolePoint = rolePoint;
+            }
             else if (playerAssessment.PlayerRolePoints[rolePoint] >= playerAssessment.PlayerRolePoints[middleRolePoint])
+            {
+                maxRolePoint = middleRolePoint;
                 middleRolePoint = rolePoint;
+            }
             else if (playerAssessment.PlayerRolePoints[rolePoint] >= playerAssessment.PlayerRolePoints[maxRolePoint])
                 maxRolePoint = rolePoint;
         }
@@ -96,9 +101,16 @@ public class AssesmentController : MonoBehaviour
         foreach (RolePoint rolePoint in playerAssessment.PlayerRolePoints.Keys)
         {
             if ( playerAssessment.PlayerRolePoints[rolePoint] >= playerAssessment.PlayerRolePoints[minRolePoint])
+            {
+                maxRolePoint = middleRolePoint;
+                middleRolePoint = minRolePoint;
                 minRolePoint = rolePoint;
+            }
             else if (playerAssessment.PlayerRolePoints[rolePoint] >= playerAssessment.PlayerRolePoints[middleRolePoint])
+            {
+                maxRolePoint = middleRolePoint;
                 middleRolePoint = rolePoint;
+            }
             else if (playerAssessment.PlayerRolePoints[rolePoint] >= playerAssessment.PlayerRolePoints[maxRolePoint])
                 maxRolePoint = rolePoint;
         }

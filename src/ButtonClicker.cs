@@ -7,10 +7,9 @@ using UnityEngine.UI;
 public class ButtonClicker : MonoBehaviour
 {
     /// <summary>
-    /// OnValidate runs in the editor; runtime listeners added here do not persist, so sounds depend
-    /// on it having run.
+    /// Runs when the object wakes, so a played game has the click sounds too.
     /// </summary>
-    void OnValidate()
+    void Awake()
     {
         AddClicks();
     }

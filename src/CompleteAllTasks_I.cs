@@ -22,9 +22,12 @@ public class CompleteAllTasks_I : Achievement
         }
         else if (!completed && notificationType == NotificationType.BuildingRoundCompleted_Inactive)
         {
-            // Loaded buildings send this notification from BuildingSlot, so a restored save
-            // re-earns it quietly.
-            CompleteAchievement();
+            // Loaded buildings send this notification from BuildingSlot, so a restored save with an
+            // automated building re-earns it quietly.
+            if (AllBuildingController.Instance.BuildingsAutomated() >= 1)
+            {
+                CompleteAchievement();
+            }
         }
     }
 }

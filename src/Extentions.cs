@@ -17,4 +17,34 @@ public static class Extentions
 
         return Mathf.RoundToInt(adjustedFloat);
     }
+
+    /// <summary>
+    /// Presets run left to right, top to bottom: column gives x 0, 0.5 or 1, row gives y 1, 0.5 or 0.
+    /// </summary>
+    public static void SetPivot(this RectTransform source, PivotPresets preset)
+    {
+        int i = (int)preset;
+        source.pivot = new Vector2(i % 3 * 0.5f, 1 - i / 3 * 0.5f);
+    }
+
+    public static void SetAnchor(this RectTransform source, AnchorPresets allign, float offsetX = 0, float offsetY = 0)
+    {
+        int i = (int)allign;
+        Vector2 point = new Vector2(i % 3 * 0.5f, 1 - i / 3 * 0.5f);
+        (Vector2 min, Vector2 max) = allign switch
+        {
+            AnchorPresets.BottomStretch => (new Vector2(0, 0), new Vector2(1, 0)),
+            AnchorPresets.VertStretchLeft => (new Vector2(0, 0), new Vector2(0, 1)),
+            AnchorPresets.VertStretchRight => (new Vector2(1, 0), new Vector2(1, 1)),
+            AnchorPresets.VertStretchCenter => (new Vector2(0.5f, 0), new Vector2(0.5f, 1)),
+            AnchorPresets.HorStretchTop => (new Vector2(0, 1), new Vector2(1, 1)),
+            AnchorPresets.HorStretchMiddle => (new Vector2(0, 0.5f), new Vector2(1, 0.5f)),
+            AnchorPresets.HorStretchBottom => (new Vector2(0, 0), new Vector2(1, 0)),
+            AnchorPresets.StretchAll => (new Vector2(0, 0), new Vector2(1, 1)),
+            _ => (point, point),
+        };
+        source.anchorMin = min;
+        source.anchorMax = max;
+        source.anchoredPosition = new Vector2(offsetX, offsetY);
+    }
 }

@@ -63,9 +63,8 @@ public class PlayerCanvas : MonoBehaviour, Initilisable
 
     private IEnumerator FadeScale()
     {
-        // Lerp toward 0 only approaches it, so the loop ends only when the alpha becomes so small
-        // that floating point rounds it to exactly 0.
-        while(starCanvasGroup.alpha > 0)
+        // Lerp toward 0 only approaches it, so the loop ends once the alpha is small.
+        while(starCanvasGroup.alpha > 0.01f)
         {
             starCanvasGroup.transform.localScale = Vector2.Lerp(starCanvasGroup.transform.localScale, new Vector2(2, 2), Time.deltaTime);
             starCanvasGroup.alpha = Mathf.Lerp(starCanvasGroup.alpha, 0, Time.deltaTime / 3);

@@ -182,7 +182,7 @@ public class Tutorial : MonoBehaviour
                 LayoutRebuilder.ForceRebuildLayoutImmediate(panel.GetComponent<RectTransform>());
             }
             // Waits one frame so the rebuilt layouts apply before the panels are hidden.
-            await Task.Yield();
+            await System.Threading.Tasks.Task.Yield();
             foreach (var panel in tutorialPanels)
             {
                 panel.SetActive(false);

@@ -51,7 +51,7 @@ public class Upgrade : Subject
 
     public void BuyUpgrade()
     {
-        // Does nothing when the player cannot afford it.
+        // Shows the not-enough-credits message when the player cannot afford it.
         if (Player.Instance.CanBuy(cost))
         {
             completed = true;
@@ -61,6 +61,10 @@ public class Upgrade : Subject
             BuildingCanvas.Instance.ShowStats();
             task.CheckUpgradeMark();
             Notify(NotificationType.AllUpgradesCompleted_Active);
+        }
+        else
+        {
+            MessageController.Instance.ShowMessageNotEnoughResources(true);
         }
     }
 
