@@ -48,7 +48,7 @@ public class Task
     {
         unlocked = true;
         if (BuildingCanvas.Instance.ShownBuilding == building)
-            gameObjectTarget.transform.Find("LockCover").gameObject.SetActive(false);
+            Child("LockCover").SetActive(false);
     }
 
     /// <summary>
@@ -156,13 +156,13 @@ public class Task
     {
         gameObjectTarget = prefab;
 
-        prefab.transform.Find("TaskName").GetComponent<TMP_Text>().text = TranslationController.Translation(taskData.Name);
-        Image taskImage = prefab.transform.Find("TaskImage").GetComponent<Image>();
+        Child("TaskName").GetComponent<TMP_Text>().text = TranslationController.Translation(taskData.Name);
+        Image taskImage = Child("TaskImage").GetComponent<Image>();
         taskImage.sprite = taskData.Sprite;
         taskImage.preserveAspect = true;
-        prefab.transform.Find("RewardText").GetComponent<TMP_Text>().text = Reward().ToString();
-        prefab.transform.Find("DurationText").GetComponent<TMP_Text>().text = MaxDuration().ToString();
-        prefab.transform.Find("LockCover").gameObject.SetActive(!unlocked);
+        Child("RewardText").GetComponent<TMP_Text>().text = Reward().ToString();
+        Child("DurationText").GetComponent<TMP_Text>().text = MaxDuration().ToString();
+        Child("LockCover").SetActive(!unlocked);
         DeselectTask();
         GraphicsUpdate();
         CheckUpgradeMark();
@@ -176,7 +176,7 @@ public class Task
     private void SelectTask()
     {
         building.DeselectTasks();
-        gameObjectTarget.transform.Find("Selected").gameObject.SetActive(true);
+        Child("Selected").SetActive(true);
         UpgradeControler.Instance.ShowUpgrades(this);
 
         if (building.Round == 1 && unlocked && !completed && !running)
@@ -185,12 +185,12 @@ public class Task
 
     public void GraphicsUpdate()
     {
-        gameObjectTarget.transform.Find("ProgressBar").GetComponent<Image>().fillAmount = completionPercent;
+        Child("ProgressBar").GetComponent<Image>().fillAmount = completionPercent;
     }
 
     public void ResetGraphics()
     {
-        gameObjectTarget.transform.Find("ProgressBar").GetComponent<Image>().fillAmount = 0;
+        Child("ProgressBar").GetComponent<Image>().fillAmount = 0;
     }
 
     /// <summary>
@@ -204,11 +204,16 @@ public class Task
             if (!upgrade.Completed)
                 upgradeLeft = true;
         }
-        gameObjectTarget.transform.Find("UpgradeMark").gameObject.SetActive(upgradeLeft);
+        Child("UpgradeMark").SetActive(upgradeLeft);
     }
 
     public void DeselectTask()
     {
-        gameObjectTarget.transform.Find("Selected").gameObject.SetActive(false);
+        Child("Selected").SetActive(false);
+    }
+
+    private GameObject Child(string name)
+    {
+        return gameObjectTarget.transform.Find(name).gameObject;
     }
 }
