@@ -18,19 +18,22 @@ public static class Extentions
         return Mathf.RoundToInt(adjustedFloat);
     }
 
+    public static void SetPivot(this RectTransform source, PivotPresets preset)
+    {
+        source.pivot = PresetPoint((int)preset);
+    }
+
     /// <summary>
     /// Presets run left to right, top to bottom: column gives x 0, 0.5 or 1, row gives y 1, 0.5 or 0.
     /// </summary>
-    public static void SetPivot(this RectTransform source, PivotPresets preset)
+    private static Vector2 PresetPoint(int preset)
     {
-        int i = (int)preset;
-        source.pivot = new Vector2(i % 3 * 0.5f, 1 - i / 3 * 0.5f);
+        return new Vector2(preset % 3 * 0.5f, 1 - preset / 3 * 0.5f);
     }
 
     public static void SetAnchor(this RectTransform source, AnchorPresets allign, float offsetX = 0, float offsetY = 0)
     {
-        int i = (int)allign;
-        Vector2 point = new Vector2(i % 3 * 0.5f, 1 - i / 3 * 0.5f);
+        Vector2 point = PresetPoint((int)allign);
         (Vector2 min, Vector2 max) = allign switch
         {
             AnchorPresets.BottomStretch => (new Vector2(0, 0), new Vector2(1, 0)),

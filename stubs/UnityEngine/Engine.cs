@@ -19,12 +19,6 @@ namespace UnityEngine
 
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static IEnumerable<MonoBehaviour> Behaviours()
-        {
-            return roots.ToList().SelectMany(root => root.SelfAndDescendants())
-                .SelectMany(gameObject => gameObject.components.OfType<MonoBehaviour>()).ToList();
-        }
-
         /// <summary>Calls a script message such as Awake by name, private ones too; an exception is logged.</summary>
         internal static void Send(MonoBehaviour behaviour, string message)
         {
@@ -74,13 +68,16 @@ namespace UnityEngine
         internal static void Deactivate(GameObject gameObject)
         {
             foreach (MonoBehaviour behaviour in gameObject.GetComponentsInChildren<MonoBehaviour>(true))
+                Disable(behaviour);
+        }
+
+        private static void Disable(MonoBehaviour behaviour)
+        {
+            if (behaviour.enableSent)
             {
-                if (behaviour.enableSent)
-                {
-                    behaviour.enableSent = false;
-                    coroutines.RemoveAll(coroutine => coroutine.owner == behaviour);
-                    Send(behaviour, "OnDisable");
-                }
+                behaviour.enableSent = false;
+                coroutines.RemoveAll(coroutine => coroutine.owner == behaviour);
+                Send(behaviour, "OnDisable");
             }
         }
 
@@ -102,11 +99,8 @@ namespace UnityEngine
             }
             else if (obj is Component component)
             {
-                if (component is MonoBehaviour behaviour && behaviour.enableSent)
-                {
-                    behaviour.enableSent = false;
-                    Send(behaviour, "OnDisable");
-                }
+                if (component is MonoBehaviour behaviour)
+                    Disable(behaviour);
                 component.gameObject.components.Remove(component);
                 component.destroyed = true;
             }
@@ -246,7 +240,7 @@ namespace UnityEngine
                 Time.deltaTime = deltaTime;
                 var continuations = Engine.context.Take();
                 SceneManagement.SceneManager.LoadPending();
-                foreach (MonoBehaviour behaviour in Engine.Behaviours())
+                foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>(true))
                 {
                     if (Runs(behaviour) && !behaviour.started)
                     {
@@ -254,7 +248,7 @@ namespace UnityEngine
                         Engine.Send(behaviour, "Start");
                     }
                 }
-                foreach (MonoBehaviour behaviour in Engine.Behaviours())
+                foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>(true))
                 {
                     if (Runs(behaviour) && behaviour.started)
                         Engine.Send(behaviour, "Update");
