@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
 /// <summary>
@@ -29,6 +31,10 @@ public class AssesmentController : MonoBehaviour
     /// the buttons hold.
     /// </summary>
     private Role_Personality[] firstPersonalities = new Role_Personality[3];
+    /// <summary>
+    /// The role listener each result button holds, replaced on every fill.
+    /// </summary>
+    private Dictionary<Button, UnityAction> roleListeners = new Dictionary<Button, UnityAction>();
 
     public void ShowResults(PlayerAssessment playerAssessment)
     {
@@ -122,7 +128,7 @@ public class AssesmentController : MonoBehaviour
                 firstPersonalities[0] = role_Personalities[i];
                 image1.sprite = firstPersonalities[0].Sprite;
                 image1.preserveAspect = true;
-                // Each list entry adds another click listener to the same shared buttons.
+                // Each list entry refills the same shared buttons, replacing their role listener.
                 FillButton(buttons[0], firstPersonalities[0]);
             }
             else if (role_Personalities[i].rolePoint == middleRolePoint)
@@ -152,9 +158,12 @@ public class AssesmentController : MonoBehaviour
         image.sprite = role_Personality.Sprite;
         image.preserveAspect = true;
         text.text = TranslationController.Translation(role_Personality.Name);
-        // AddListener adds to earlier listeners, so repeated fills make one click open several
-        // roles in turn, the last one shown.
-        button.onClick.AddListener(() => ShowRolePersonality(role_Personality));
+        // The previous fill's listener is removed, so one click opens only this role; other
+        // listeners, such as the click sound, stay.
+        if (roleListeners.TryGetValue(button, out UnityAction previousListener))
+            button.onClick.RemoveListener(previousListener);
+        roleListeners[button] = () => ShowRolePersonality(role_Personality);
+        button.onClick.AddListener(roleListeners[button]);
     }
     public void ShowRolePersonality(Role_Personality role_Personality)
     {

@@ -4,8 +4,8 @@ using UnityEngine;
 public class LogoFade : MonoBehaviour
 {
     /// <summary>
-    /// Static so it survives scene reloads; Start never sets it, so the else branch is only reached
-    /// if it is set elsewhere.
+    /// Static so it survives scene reloads: the logo fades once a run, and later visits to the menu
+    /// remove it at once.
     /// </summary>
     private static bool faded;
 
@@ -15,6 +15,7 @@ public class LogoFade : MonoBehaviour
 
         if (!faded)
         {
+            faded = true;
             Sequence sequence = DOTween.Sequence();
             // Fades in over one second, then out over two, and removes the logo when the fade-out
             // ends.

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,8 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable(Application.DataPathVariable, dataPath);
+        // A new run has not shown the logo yet.
+        typeof(LogoFade).GetField("faded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Host.Start();
     }
 
