@@ -73,6 +73,6 @@ public class CreditsEarned : Subject
         CalculateLevel();
         // Progress within the level: at 70000 credits and level 2 this is (70000 - 60000) / (80000
         // - 60000) = 0.5.
-        return (float)(creditsEarned - thresholds[level -1]) / (float)(thresholds[level] - thresholds[level - 1]);
+        return (float)(creditsEarned - thresholds[level -1]) / (thresholds[level] - thresholds[level - 1]);
     }
 }

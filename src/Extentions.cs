@@ -8,7 +8,7 @@ public static class Extentions
     /// </summary>
     public static int LevelAdjusted(this int baseValue, int level, float multiplier)
     {
-        float adjustedFloat = (float)baseValue;
+        float adjustedFloat = baseValue;
 
         for(int i = 0; i < level; i++)
         {
