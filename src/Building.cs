@@ -55,15 +55,10 @@ public class Building : Subject
         // Raised before Notify so the building-count achievement sees this building.
         AllBuildingController.Level++;
 
-        Observer completeAllTasksObserver_I = AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_I);
-        Observer completeAllTasksObserver_II = AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_II);
-        Observer completeAllTasksObserver_III = AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_III);
-        Observer buildAllBuildingsObserver = AchievementController.Instance.GetAchievement(AchievementType.BuildAllBuildings);
-
-        AddObserver(completeAllTasksObserver_I);
-        AddObserver(completeAllTasksObserver_II);
-        AddObserver(completeAllTasksObserver_III);
-        AddObserver(buildAllBuildingsObserver);
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_I));
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_II));
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_III));
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.BuildAllBuildings));
         // Active form shows the achievement message, unlike loading.
         Notify(NotificationType.BuildingBuilt_Active);
     }
@@ -73,15 +68,10 @@ public class Building : Subject
     /// </summary>
     public Building(SavedBuilding savedBuilding)
     {
-        Observer completeAllTasksObserver_I = AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_I);
-        Observer completeAllTasksObserver_II = AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_II);
-        Observer completeAllTasksObserver_III = AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_III);
-        Observer buildAllBuildingsObserver = AchievementController.Instance.GetAchievement(AchievementType.BuildAllBuildings);
-
-        AddObserver(completeAllTasksObserver_I);
-        AddObserver(completeAllTasksObserver_II);
-        AddObserver(completeAllTasksObserver_III);
-        AddObserver(buildAllBuildingsObserver);
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_I));
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_II));
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.CompleteAllTasks_III));
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.BuildAllBuildings));
         LoadBuilding(savedBuilding);
 
         AllBuildingController.Level++;
@@ -109,8 +99,7 @@ public class Building : Subject
         tasks = new Task[buildingData.Tasks.Length];
         for (int i = 0; i < buildingData.Tasks.Length; i++)
         {
-            Task task = new Task(buildingData.Tasks[i], this, i);
-            tasks[i] = task;
+            tasks[i] = new Task(buildingData.Tasks[i], this, i);
             tasks[i].OnTaskEnd += UnlockNextTask;
         }
         // Added after UnlockNextTask, so on the last task both run, the first doing nothing as the
@@ -274,8 +263,7 @@ public class Building : Subject
     {
         // Data is reloaded by name from Resources, so the asset name must match the saved building
         // name.
-        BuildingData loadedBuildingData = Resources.Load<BuildingData>("Buildings/" + serializableBuilding.BuildingName);
-        buildingData = loadedBuildingData;
+        buildingData = Resources.Load<BuildingData>("Buildings/" + serializableBuilding.BuildingName);
         buildingName = serializableBuilding.BuildingName;
 
         // Tasks are rebuilt from the asset, then overwritten by saved state; the saved task count

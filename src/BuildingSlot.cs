@@ -67,13 +67,11 @@ public class BuildingSlot : MonoBehaviour
     /// </summary>
     public SavedBuildingSlot SaveSlot()
     {
-        SavedBuildingSlot savedBuildingSlot = new SavedBuildingSlot
+        return new SavedBuildingSlot
         {
             Index = index,
             SavedBuilding = building.SaveBuilding()
         };
-
-        return savedBuildingSlot;
     }
     /// <summary>
     /// Notifies round completion after setup so task achievements are re-checked on load.

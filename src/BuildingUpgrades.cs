@@ -23,13 +23,9 @@ public class BuildingUpgrades : Subject, Observer
         }
         allUpgrades = allBuildingUpgrades.ToArray();
 
-        Observer completeAllUpgrades_IObserver = AchievementController.Instance.GetAchievement(AchievementType.CompleteAllUpgrades_I);
-        Observer completeAllUpgrades_IIObserver = AchievementController.Instance.GetAchievement(AchievementType.CompleteAllUpgrades_II);
-        Observer completeAllUpgrades_IIIObserver = AchievementController.Instance.GetAchievement(AchievementType.CompleteAllUpgrades_III);
-
-        AddObserver(completeAllUpgrades_IObserver);
-        AddObserver(completeAllUpgrades_IIObserver);
-        AddObserver(completeAllUpgrades_IIIObserver);
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.CompleteAllUpgrades_I));
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.CompleteAllUpgrades_II));
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.CompleteAllUpgrades_III));
 
         // Checked once at creation so loaded, fully upgraded buildings count, using the Inactive
         // form.

@@ -16,8 +16,7 @@ public class CreditsEarned : Subject
 
     public void Initialise()
     {
-        Observer observer = AchievementController.Instance.GetAchievement(AchievementType.EarnMoney);
-        AddObserver(observer);
+        AddObserver(AchievementController.Instance.GetAchievement(AchievementType.EarnMoney));
 
         // On load, crossing 50000 sends the inactive notification so the achievement can be
         // restored without counting as a new event.

@@ -81,8 +81,8 @@ public class Player : Subject
         // The level is rebuilt from the stored lifetime credits, not from the spendable balance.
         creditsEarned.SetCredits(this.playerData.CreditsEarned);
 
-        // The constructor sets PlayerAssessment.Instance; the local variable is otherwise unused.
-        PlayerAssessment playerAssessment = new PlayerAssessment();
+        // The constructor sets PlayerAssessment.Instance.
+        new PlayerAssessment();
     }
 
     public Player(SavedGame savedGame)
@@ -121,7 +121,7 @@ public class Player : Subject
         creditsEarned = new CreditsEarned();
         creditsEarned.SetCredits(playerData.CreditsEarned);
 
-        PlayerAssessment playerAssessment = new PlayerAssessment();
+        new PlayerAssessment();
     }
 
     public void AddMoney(int amount)
@@ -180,7 +180,7 @@ public class Player : Subject
 
     public static void LoadGame(SavedGame savedGame)
     {
-        Player player = new Player(savedGame);
+        new Player(savedGame);
     }
 
     public void TurorialFinished()

@@ -152,19 +152,18 @@ using UnityEngine;
 
         public AssesmentResults SaveAssesmentResults()
         {
-            AssesmentResults assesmentResults = new AssesmentResults()
+            return new AssesmentResults()
             {
                 completedQuestionsIndexes = UsedQuestionIndexes.ToArray(),
                 roleScores = ToIntArrayResults(playerRolePoints),
                 roleScoresKeys = ToStringArrayResults(playerRolePoints),
                 seenIntro = SeenIntro
             };
-            return assesmentResults;
         }
 
         public static void LoadAssesmentResults(AssesmentResults assesmentResults)
         {
-            PlayerAssessment playerAssessment = new PlayerAssessment(assesmentResults);
+            new PlayerAssessment(assesmentResults);
         } 
 
         public static void SaveAssesment()

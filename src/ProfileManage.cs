@@ -15,11 +15,11 @@ public class ProfileManage : MonoBehaviour
         // game state itself starts fresh.
         if (SaveSystem.SaveExists())
         {
-            Player player = new Player(SaveSystem.LoadData(), playerData);
+            new Player(SaveSystem.LoadData(), playerData);
         }
         else
         {
-            Player player = new Player(playerData);
+            new Player(playerData);
         }
     }
 }
