@@ -183,7 +183,7 @@ public class Player : Subject
         new Player(savedGame);
     }
 
-    public void TurorialFinished()
+    public void TutorialFinished()
     {
         playerData.FirstTime = false;
     }

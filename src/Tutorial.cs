@@ -46,7 +46,7 @@ public class Tutorial : MonoBehaviour
     /// </summary>
     public void EndTutorial()
     {
-        Player.Instance.TurorialFinished();
+        Player.Instance.TutorialFinished();
         Timer.saveTimer = true;
         SaveSystem.Save_Game();
         Destroy(GetComponentInParent<Canvas>().gameObject);

@@ -90,7 +90,7 @@ public class GoalTests : GameTest
         AssertAchieved(screen, "Assessed");
         Assert.Contains("Canvas/Messages/End/Text", screen);
 
-        Player.Instance.TurorialFinished();
+        Player.Instance.TutorialFinished();
         SaveSystem.Save_Game();
         Host.Start();
         screen = Play("click Load Game", "click Achievements");
@@ -105,7 +105,7 @@ public class GoalTests : GameTest
     {
         NewGame("Ana");
         Buy(1, "Farm");
-        Player.Instance.TurorialFinished();
+        Player.Instance.TutorialFinished();
         SaveSystem.Save_Game();
         Host.Start();
 

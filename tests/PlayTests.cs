@@ -118,7 +118,7 @@ public class PlayTests : GameTest
         BuyFarm();
         RunFirstRound();
         Play("click Task#3", "click Upgrade#2", "click Yes", "wait 3");
-        Player.Instance.TurorialFinished();
+        Player.Instance.TutorialFinished();
         Timer.saveTimer = true;
         Play("wait 27");
         Assert.False(SaveSystem.LoadData().SavedAllBuildingSlots.SavedBuildingSlots[0].SavedBuilding.SavedTasks[2].Upgrades[1]);
@@ -174,7 +174,7 @@ public class PlayTests : GameTest
     {
         BuyFarm();
         Play("click Slot 1", "click Task#1", "wait 2");
-        Player.Instance.TurorialFinished();
+        Player.Instance.TutorialFinished();
         SaveSystem.Save_Game();
         Host.Start();
 
