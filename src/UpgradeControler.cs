@@ -22,7 +22,7 @@ public class UpgradeControler : MonoBehaviour, Initilisable
         return horizontalLayoutGroup.transform.parent.GetComponent<RectTransform>().rect.width / 4;
     }
 
-    public void ShowUpgrades(global::Task task)
+    public void ShowUpgrades(Task task)
     {
         // Cards of the task shown before are destroyed before the new ones are built.
         ClearGameobjectQueue(upgradesToDestroy);
